@@ -74,6 +74,12 @@ public class WaypointsCar : MonoBehaviour
         // Waypoint counting runs for every car, the player included; driving is only for enemies
         // after Openflag.
         ChangueWaypoint();
+        // The place among the cars: 1 for the most waypoint progress.
+        position = 1;
+        foreach (string carTag in new string[] { "Player", "enemy" })
+            foreach (GameObject other in GameObject.FindGameObjectsWithTag(carTag))
+                if (((WaypointsCar)other.GetComponent(typeof(WaypointsCar))).total_waypoints > total_waypoints)
+                    position++;
         if(isEnemy)
         {
             if(flagOpen)

@@ -12,8 +12,8 @@ public class Car : MonoBehaviour
     public float steer;
     [HideInInspector]
     public float velocityTurn;
-    public float acceleration = 20f;
-    public float turnRate = 90f;
+    private float acceleration = 20f;
+    private float turnRate = 90f;
     private bool closeFlag = false;
 
     public virtual void Update()

@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray())
                 foreach (Component c in g.components.ToArray())
-                    if (c is MonoBehaviour b && b.enabled && !g.destroyed && !pending.Contains(c))
+                    if (c is MonoBehaviour b && b.enabled && !pending.Contains(c))
                         Call(c, message, null);
         }
 

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public float volume = 1;
 
-        public void Play() { Console.WriteLine("sound: " + gameObject.name + " at volume " + volume.ToString("0.00")); }
+        public void Play() { Console.WriteLine("sound: " + gameObject.name + " at volume " + volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)); }
     }
 
     public class GUITexture : Behaviour

@@ -93,11 +93,15 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * new Vector3(1, 0, 0);
-                return new Vector3(Degrees(Math.Asin(Math.Clamp(-f.y, -1, 1))), Degrees(Math.Atan2(f.x, f.z)), Degrees(Math.Atan2(r.y, u.y)));
+                Vector3 angles = Heading(this * Vector3.forward), u = this * Vector3.up, r = this * new Vector3(1, 0, 0);
+                angles.z = Degrees(Math.Atan2(r.y, u.y));
+                return angles;
             }
             set { this = Euler(value.x, value.y, value.z); }
         }
+
+        // The turns about x and y that point forward along f.
+        static Vector3 Heading(Vector3 f) => new Vector3(Degrees(Math.Asin(Math.Clamp(-f.y, -1, 1))), Degrees(Math.Atan2(f.x, f.z)), 0);
 
         static float Degrees(double radians)
         {
@@ -116,8 +120,8 @@ namespace UnityEngine
 
         internal static Quaternion LookRotation(Vector3 forward)
         {
-            Vector3 f = forward.normalized;
-            return Euler(Degrees(Math.Asin(Math.Clamp(-f.y, -1, 1))), Degrees(Math.Atan2(f.x, f.z)), 0);
+            Vector3 angles = Heading(forward.normalized);
+            return Euler(angles.x, angles.y, 0);
         }
     }
 

@@ -69,8 +69,9 @@ public static class Race
         WaypointsCar driver = car.AddComponent<WaypointsCar>();
         driver.wallMask = 1 << wallLayer;
         driver.carMasK = 1 << carLayer;
-        new GameObject("WallDetector").transform.parent = car.transform;
-        car.transform.FindChild("WallDetector").localPosition = new Vector3(0, 0, 2.5f);
+        Transform detector = new GameObject("WallDetector").transform;
+        detector.parent = car.transform;
+        detector.localPosition = new Vector3(0, 0, 2.5f);
         Box("Body", position, new Vector3(1.8f, 1, 3.8f), car.transform).layer = carLayer;
         return driver;
     }

@@ -139,9 +139,8 @@ public static class Race
         Barrel(new Vector3(-6, 0, 10));
         Box("Cone", new Vector3(-6, 0, 50), new Vector3(1, 2, 1)).tag = "Conos";
         PlayerCar(new Vector3(-6, 0, 20));
-        Transform group = new GameObject("Enemies").transform;
         for (int i = 1; i <= 3; i++)
-            EnemyCar("Enemy" + i, new Vector3(i * 5 - 10, 0, i == 2 ? 47 : 44), group, i * 2);
+            EnemyCar("Enemy" + i, new Vector3(i * 5 - 10, 0, i == 2 ? 47 : 44), null, i * 2);
         MainCamera(new Vector3(60, 0, 0)).transform.position = new Vector3(0, 22, 7);
         new GameObject("Follow Camera").AddComponent<SmoothFollow>();
     }

@@ -17,7 +17,7 @@ public class BarrelTurbo : MonoBehaviour
     {
         // The hit collider must sit under a parent tagged "Player" or "enemy". The root object is
         // taken as the car.
-        if (other.transform.parent.tag == "Player" || other.transform.parent.tag == "enemy")
+        if (other.transform.parent != null && (other.transform.parent.tag == "Player" || other.transform.parent.tag == "enemy"))
         {        
             sound.Play();
 

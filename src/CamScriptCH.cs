@@ -56,11 +56,13 @@ public class CamScriptCH : MonoBehaviour
 			Camera.main.transform.position = camPosition;
 			SetCamDistance();
 		}
-		else
+		else if (!finishTurns)
 		{
-			// Retried every fixed step until an object tagged "Player" exists.
+			// Retried every fixed step until an object tagged "Player" exists, and not after the finish.
 			GetPlayerCar();
 		}
+		if (car == null)
+			return;
 
 		// Forward speed above 5 eases toward minZ, and reverse speed below -5 eases toward maxZ.
 		// With rotacion.y of 180, minZ is -35, so z = car.z + 35 puts the camera ahead of the car.

@@ -73,9 +73,9 @@ public class ChangueCam : MonoBehaviour
         // Any rotation other than exactly 180 or 0 falls through to the last branch, so maxZ
         // becomes 38.
         if (((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).rotacion.y == 180 && changueCam)
-            ((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).minZ = -35;
-        else if (((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).rotacion.y == 180 && !changueCam)
             ((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).minZ = -38;
+        else if (((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).rotacion.y == 180 && !changueCam)
+            ((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).minZ = -35;
         else if (((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).rotacion.y == 0 && changueCam)
             ((CamScriptCH)cam.GetComponent(typeof(CamScriptCH))).maxZ = 40;
         else

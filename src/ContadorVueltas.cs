@@ -58,7 +58,7 @@ public class ContadorVueltas : MonoBehaviour{
 		Application.LoadLevel("CircuitSelection");
 	}
 	public virtual void OnTriggerEnter (Collider other){
-		if(other.gameObject.transform.parent.tag == "Player" && ((WaypointsCar)other.gameObject.transform.parent.GetComponent(typeof(WaypointsCar))).total_waypoints > 0){
+		if(other.gameObject.transform.parent != null && other.gameObject.transform.parent.tag == "Player" && ((WaypointsCar)other.gameObject.transform.parent.GetComponent(typeof(WaypointsCar))).total_waypoints > 0){
 			int vu = ((WaypointsCar)other.gameObject.transform.parent.GetComponent(typeof(WaypointsCar))).num_vueltas;
 			int puesto = ((WaypointsCar)other.gameObject.transform.parent.GetComponent(typeof(WaypointsCar))).position;
 			posicionFinal = puesto;

@@ -16,8 +16,11 @@ public class HudTests : EngineTest
     {
         GameObject car = Player(new Vector3(10, 2, 0));
         car.rigidbody.drag = 0;
+        car.tag = "Untagged";
         CamScriptCH cam = Camera();
+        // With no car tagged "Player" yet the camera waits for one.
         Engine.Step();
+        car.tag = "Player";
         Assert.False(GameObject.Find("Waypoint0").GetComponent<Renderer>().enabled);
         Near(new Vector3(60, 0, 0), cam.transform.eulerAngles);
         Transform turns = GameObject.Find("GuiTurns(Clone)").transform;
@@ -67,6 +70,7 @@ public class HudTests : EngineTest
         Vector3 pulledFrom = cam.transform.position;
         TouchDriveControls.ACELERACION = 1;
         Engine.Run(2.9f);
+        Assert.Null(cam.target);
         Assert.Equal((0f, 2f), (car.GetComponent<Car>().throttle, car.rigidbody.drag));
         Assert.True(cam.transform.position.y > pulledFrom.y && cam.transform.position.z < pulledFrom.z);
         Assert.Null(Application.loadedLevelName);
@@ -99,7 +103,8 @@ public class HudTests : EngineTest
         Player(new Vector3(30, 0, 0));
         Camera();
         Race.FinishLine();
-        WaypointsCar enemy = Race.EnemyCar("Enemy", new Vector3(), new GameObject("Enemies").transform, 0);
+        // The enemy's own collider sits at the scene's root.
+        WaypointsCar enemy = Race.EnemyCar("Enemy", new Vector3(), null, 0);
         enemy.total_waypoints = 1;
         Enter(enemy.gameObject, line);
         Assert.Equal((1, 10f), (enemy.num_vueltas, enemy.rigidbody.drag));

@@ -60,7 +60,7 @@ public class WaypointsCar : MonoBehaviour
             wayPoints[i] = (Transform)wpOb[i].GetComponent(typeof(Transform));
         }
         // With no object tagged "punto", this index throws.
-        nextWaypoint = wayPoints[0].transform;
+        nextWaypoint = wayPoints[0];
         // IsEnemy() after Start sets the flag but never starts the front-car check.
         if(transform.tag == "enemy")
             isEnemy = true;
@@ -84,7 +84,7 @@ public class WaypointsCar : MonoBehaviour
         {
             if(flagOpen)
             {
-                CehckPositionNextWayPoint();
+                CheckPositionNextWayPoint();
                 SetSteer();
             }
         }
@@ -118,7 +118,7 @@ public class WaypointsCar : MonoBehaviour
         }
     }
 
-    public void CehckPositionNextWayPoint()
+    public void CheckPositionNextWayPoint()
     {
         var distance = Vector3.Distance(this.transform.position, nextWaypoint.position);
         // Inside brakeDistance the car brakes above the limit. With a waypoint vel of 20 and
@@ -144,9 +144,9 @@ public class WaypointsCar : MonoBehaviour
             tParam = 0;
         }
         else if (relativePos.x > 0)
-            TurnRight((float)1);
+            TurnRight(1);
         else
-            TurnLeft((float)1);
+            TurnLeft(1);
 
     }
 
@@ -157,7 +157,7 @@ public class WaypointsCar : MonoBehaviour
         if (tParam < 1)
         {
             tParam += speedSteer * Time.deltaTime;
-            valToBeLerped = Mathf.Lerp((float)0, max, tParam);
+            valToBeLerped = Mathf.Lerp(0, max, tParam);
             this.car.steer = valToBeLerped;
         }
         else if (tParam >= 1)
@@ -170,7 +170,7 @@ public class WaypointsCar : MonoBehaviour
         if (tParam < 1)
         {
             tParam += speedSteer * Time.deltaTime;
-            valToBeLerped = Mathf.Lerp((float)0, (float)max, tParam);
+            valToBeLerped = Mathf.Lerp(0, max, tParam);
             this.car.steer = -valToBeLerped;
         }
         else if (tParam >= 1)
@@ -187,7 +187,7 @@ public class WaypointsCar : MonoBehaviour
             if (cont + 1 == wayPoints.Length)
             {
                 cWaypoint = (Waypoint)wayPoints[cont].GetComponent(typeof(Waypoint));
-                nextWaypoint = wayPoints[0].transform;
+                nextWaypoint = wayPoints[0];
                 cont = 0;
             }
             else
@@ -196,7 +196,7 @@ public class WaypointsCar : MonoBehaviour
                 // cont takes the waypoint's num as an index, so nums must match sorted positions
                 // 0..n-1.
                 cont = cWaypoint.num;
-                nextWaypoint = wayPoints[cont].transform;
+                nextWaypoint = wayPoints[cont];
             }
             // This is a sum of nums, not a count. On a wrap it adds the last waypoint's num;
             // otherwise it adds the new target's.

@@ -14,12 +14,7 @@ public class ChangueCam : MonoBehaviour
 
     private float actualVal;
 
-    private float velocityLerp;
-
-    public ChangueCam()
-    {
-        velocityLerp = 10;
-    }
+    private float velocityLerp = 10;
 
     public virtual void Start()
     {

@@ -33,14 +33,12 @@ public class TouchDriveControls : MonoBehaviour
                 (touch.phase == TouchPhase.Stationary && touch.position.x > Screen.width / 2 && touch.position.y < Screen.height / 2)))
             {
                 this.Acelerar();
-                float alphaAcelerador = 0.4F;
                 Color actualAcelerador = acelerador.color;
-                actualAcelerador.a = alphaAcelerador;
+                actualAcelerador.a = 0.4F;
                 acelerador.color = actualAcelerador;
 
-                float alphaFreno = 0.2F;
                 Color actualFreno = freno.color;
-                actualFreno.a = alphaFreno;
+                actualFreno.a = 0.2F;
                 freno.color = actualFreno;
 
             }
@@ -49,27 +47,23 @@ public class TouchDriveControls : MonoBehaviour
                      (touch.phase == TouchPhase.Stationary && touch.position.x < Screen.width/2))
             {
                 this.Frenar();
-                float alphaAcelerador = 0.2F;
                 Color actualAcelerador = acelerador.color;
-                actualAcelerador.a = alphaAcelerador;
+                actualAcelerador.a = 0.2F;
                 acelerador.color = actualAcelerador;
 
-                float alphaFreno = 0.4F;
                 Color actualFreno = freno.color;
-                actualFreno.a = alphaFreno;
+                actualFreno.a = 0.4F;
                 freno.color = actualFreno;
             }
             else
             {
                 ACELERACION = 0;
-                float alphaAcelerador = 0.2F;
                 Color actualAcelerador = acelerador.color;
-                actualAcelerador.a = alphaAcelerador;
+                actualAcelerador.a = 0.2F;
                 acelerador.color = actualAcelerador;
 
-                float alphaFreno = 0.2F;
                 Color actualFreno = freno.color;
-                actualFreno.a = alphaFreno;
+                actualFreno.a = 0.2F;
                 freno.color = actualFreno;
             }
         }

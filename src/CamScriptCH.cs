@@ -51,8 +51,8 @@ public class CamScriptCH : MonoBehaviour
 		if (target != null)
 		{
 			Vector3 camPosition = Camera.main.transform.position;
-			camPosition.x = target.transform.position.x + distanceToX;
-			camPosition.z = target.transform.position.z - distanceToZ;
+			camPosition.x = target.position.x + distanceToX;
+			camPosition.z = target.position.z - distanceToZ;
 			Camera.main.transform.position = camPosition;
 			SetCamDistance();
 		}
@@ -162,10 +162,6 @@ public class CamScriptCH : MonoBehaviour
 	public virtual void GuiPosEasyText(GameObject gameObject, Vector3 position)
 	{
 		gameObject.transform.parent = this.transform;
-		Vector3 localPosition = gameObject.transform.localPosition;
-		localPosition.x = position.x;
-		localPosition.y = position.y;
-		localPosition.z = position.z;
-		gameObject.transform.localPosition = localPosition;
+		gameObject.transform.localPosition = position;
 	}
 }
